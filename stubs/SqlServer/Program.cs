@@ -34,6 +34,7 @@ class TdsSession
     public TdsSession(TcpClient client)
     {
         this.client = client;
+        client.NoDelay = true;
         stream = client.GetStream();
     }
 
@@ -98,8 +99,14 @@ class TdsSession
         {
             int length = Math.Min(PacketSize - 8, data.Length - offset);
             bool last = offset + length == data.Length;
-            stream.Write(new byte[] { 0x04, (byte)(last ? 0x01 : 0x00), (byte)((length + 8) >> 8), (byte)(length + 8), 0, 0, packetId++, 0 });
-            stream.Write(data, offset, length);
+            byte[] packet = new byte[length + 8];
+            packet[0] = 0x04;
+            packet[1] = (byte)(last ? 0x01 : 0x00);
+            packet[2] = (byte)((length + 8) >> 8);
+            packet[3] = (byte)(length + 8);
+            packet[6] = packetId++;
+            Array.Copy(data, offset, packet, 8, length);
+            stream.Write(packet);
             offset += length;
         } while (offset < data.Length);
     }
