@@ -22,6 +22,20 @@ static class Db
         new MySqlCommand(sql, connection).ExecuteNonQuery();
     }
 
+    // Runs the action while the table is renamed away, so that the procedures reading it fail in MariaDB.
+    public static void WithoutTable(string table, Action action)
+    {
+        Run($"RENAME TABLE {table} TO {table}Away;");
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Run($"RENAME TABLE {table}Away TO {table};");
+        }
+    }
+
     public static XmlDocument Xml(Func<string, bool> job)
     {
         string path = Path.GetTempFileName();

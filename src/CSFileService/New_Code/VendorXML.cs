@@ -2650,9 +2650,9 @@ namespace Vendor
                             Boolean ret1 = ocVendor.UpdateVendorImage(VendorId, ImageId, ImageName, ImageType);
                             if (ret1 == false)
                             {
-                                if (ErrorFlag == true)
+                                if (ocVendor.ErrorFlag == true)
                                 {
-                                    throw new Exception(ErrorLog);
+                                    throw new Exception(ocVendor.ErrorLog);
                                 }
                             }
                             break;
@@ -2661,9 +2661,9 @@ namespace Vendor
                             Boolean ret2 = ocVendor.DeleteVendorImage(VendorId, ImageId);
                             if (ret2 == false)
                             {
-                                if (ErrorFlag == true)
+                                if (ocVendor.ErrorFlag == true)
                                 {
-                                    throw new Exception(ErrorLog);
+                                    throw new Exception(ocVendor.ErrorLog);
                                 }
                             }
                             break;
