@@ -1070,7 +1070,7 @@ namespace Vendor
             try
             {
                 ClearErrors();
-                DataTable retVal = ocVDB.GetVendorSearchNew(vCategoryId, vSearchStr);
+                DataTable retVal = ocVDB.GetVendorSearch(vCategoryId, vSearchStr);
 
                 if (retVal == null)
                 {
@@ -1136,7 +1136,7 @@ namespace Vendor
             {
                 ClearErrors();
 
-                DataTable retVal = ocVDB.GetVendorDetailsByIdNew(vVendorId);
+                DataTable retVal = ocVDB.GetVendorDetailsById(vVendorId);
 
                 if (retVal == null)
                 {

@@ -34,7 +34,13 @@ CREATE TABLE Vendor (
     Category_Id BIGINT NOT NULL DEFAULT 0,
     WebSite VARCHAR(200) NOT NULL DEFAULT '',
     Mobile_No VARCHAR(50) NOT NULL DEFAULT '',
-    Country_Code VARCHAR(10) NOT NULL DEFAULT ''
+    Country_Code VARCHAR(10) NOT NULL DEFAULT '',
+    Capacity_Id BIGINT
+);
+
+CREATE TABLE CapacityMaster (
+    Id BIGINT AUTO_INCREMENT PRIMARY KEY,
+    Capacity VARCHAR(100) NOT NULL
 );
 
 CREATE TABLE VendorAddress (
@@ -111,6 +117,54 @@ CREATE TABLE VendorImage (
     Vendor_Image VARCHAR(200) NOT NULL,
     Image_Type_Id BIGINT NOT NULL
 );
+
+CREATE TABLE UserMaster (
+    Id BIGINT AUTO_INCREMENT PRIMARY KEY,
+    FirstName VARCHAR(100) NOT NULL DEFAULT '',
+    LastName VARCHAR(100) NOT NULL DEFAULT '',
+    PhoneNumber VARCHAR(50) NOT NULL DEFAULT '',
+    UserEmail VARCHAR(100) NOT NULL DEFAULT ''
+);
+
+CREATE TABLE EventMaster (
+    Id BIGINT AUTO_INCREMENT PRIMARY KEY,
+    Event_Name VARCHAR(200) NOT NULL DEFAULT '',
+    Event_Date DATE
+);
+
+CREATE TABLE EventGuest (
+    Id BIGINT AUTO_INCREMENT PRIMARY KEY,
+    Event_Id BIGINT NOT NULL,
+    User_Id BIGINT NOT NULL
+);
+
+-- The vendors a user shortlisted (EventVendor) and booked (EventVendorBook) for an event.
+CREATE TABLE EventVendor (
+    Id BIGINT AUTO_INCREMENT PRIMARY KEY,
+    Event_Id BIGINT NOT NULL,
+    Category_Id BIGINT NOT NULL,
+    Vendor_Id BIGINT NOT NULL,
+    CreatedBy BIGINT NOT NULL
+);
+
+CREATE TABLE EventVendorBook (
+    Id BIGINT AUTO_INCREMENT PRIMARY KEY,
+    Event_Id BIGINT NOT NULL,
+    Category_Id BIGINT NOT NULL,
+    Vendor_Id BIGINT NOT NULL,
+    CreatedBy BIGINT NOT NULL
+);
+
+-- A vendor as the customer-side lists show it: details, address, capacity and main image.
+CREATE VIEW VendorList AS
+SELECT v.Id, v.Comany_Name, v.Category_Id, c.Category_Name, v.WebSite, v.Vendor_Email, v.Mobile_No, v.Country_Code,
+       a.Building_Name, a.Building_Road, a.Locality, a.Country, a.PostTown, a.PostCode, a.Logitude, a.Latitude,
+       m.Capacity, v.Capacity_Id,
+       (SELECT i.Vendor_Image FROM VendorImage i WHERE i.Vendor_Id = v.Id ORDER BY i.Image_Type_Id, i.Id LIMIT 1) AS Vendor_Image
+FROM Vendor v
+LEFT JOIN Category c ON c.Id = v.Category_Id
+LEFT JOIN VendorAddress a ON a.Vendor_Id = v.Id
+LEFT JOIN CapacityMaster m ON m.Id = v.Capacity_Id;
 
 DELIMITER $$
 
@@ -255,6 +309,75 @@ END$$
 CREATE PROCEDURE sp_GetPromotionType()
 BEGIN
     SELECT Id, Name AS name FROM PromotionType ORDER BY Id;
+END$$
+
+CREATE PROCEDURE spGetCategoryMaster()
+BEGIN
+    SELECT Id, Category_Name FROM Category ORDER BY Id;
+END$$
+
+CREATE PROCEDURE spGetVendorByCateId(IN CategoryId BIGINT)
+BEGIN
+    SELECT * FROM VendorList WHERE Category_Id = CategoryId ORDER BY Id;
+END$$
+
+CREATE PROCEDURE spGetVendorCateIdCapacity(IN CategoryId BIGINT, IN CapacityIds VARCHAR(100))
+BEGIN
+    SELECT * FROM VendorList
+    WHERE Category_Id = CategoryId AND FIND_IN_SET(Capacity_Id, REPLACE(CapacityIds, ' ', '')) > 0 ORDER BY Id;
+END$$
+
+CREATE PROCEDURE spGetVendorSearch(IN CategoryId BIGINT, IN SearchStr VARCHAR(100))
+BEGIN
+    SELECT * FROM VendorList
+    WHERE Category_Id = CategoryId AND Comany_Name LIKE CONCAT('%', SearchStr, '%') ORDER BY Id;
+END$$
+
+CREATE PROCEDURE spGetVendorDetailsById(IN VendorId BIGINT)
+BEGIN
+    SELECT * FROM VendorList WHERE Id = VendorId;
+END$$
+
+CREATE PROCEDURE spGetEventUserVendor(IN EventId BIGINT, IN UserId BIGINT)
+BEGIN
+    SELECT e.Id, e.Event_Id, e.Vendor_Id, v.Comany_Name AS Vendor_Name, e.Category_Id, c.Category_Name, e.CreatedBy
+    FROM EventVendor e JOIN Vendor v ON v.Id = e.Vendor_Id LEFT JOIN Category c ON c.Id = e.Category_Id
+    WHERE e.Event_Id = EventId AND e.CreatedBy = UserId ORDER BY e.Id;
+END$$
+
+CREATE PROCEDURE spGetEventUserVendorBook(IN EventId BIGINT, IN UserId BIGINT)
+BEGIN
+    SELECT e.Id, e.Event_Id, e.Vendor_Id, v.Comany_Name AS Vendor_Name, e.Category_Id, c.Category_Name, e.CreatedBy
+    FROM EventVendorBook e JOIN Vendor v ON v.Id = e.Vendor_Id LEFT JOIN Category c ON c.Id = e.Category_Id
+    WHERE e.Event_Id = EventId AND e.CreatedBy = UserId ORDER BY e.Id;
+END$$
+
+CREATE PROCEDURE spGetEventUserVendorDetails(IN CategoryId BIGINT, IN EventId BIGINT, IN UserId BIGINT, IN StrSearch VARCHAR(100))
+BEGIN
+    SELECT l.* FROM EventVendor e JOIN VendorList l ON l.Id = e.Vendor_Id
+    WHERE e.Category_Id = CategoryId AND e.Event_Id = EventId AND e.CreatedBy = UserId
+      AND l.Comany_Name LIKE CONCAT('%', StrSearch, '%') ORDER BY e.Id;
+END$$
+
+CREATE PROCEDURE spGetEventUserBookVendor(IN CategoryId BIGINT, IN EventId BIGINT, IN UserId BIGINT)
+BEGIN
+    SELECT l.* FROM EventVendorBook e JOIN VendorList l ON l.Id = e.Vendor_Id
+    WHERE e.Category_Id = CategoryId AND e.Event_Id = EventId AND e.CreatedBy = UserId ORDER BY e.Id;
+END$$
+
+CREATE PROCEDURE spGetUserDetailsNew(IN UserId BIGINT)
+BEGIN
+    SELECT Id, FirstName, LastName, PhoneNumber, UserEmail FROM UserMaster WHERE Id = UserId;
+END$$
+
+CREATE PROCEDURE spGetEventGuestTotal(IN EventId BIGINT)
+BEGIN
+    SELECT User_Id FROM EventGuest WHERE Event_Id = EventId;
+END$$
+
+CREATE PROCEDURE spGetTopEventDate(IN EventId BIGINT)
+BEGIN
+    SELECT COALESCE((SELECT Event_Date FROM EventMaster WHERE Id = EventId), DATE '1900-01-01');
 END$$
 
 DELIMITER ;
