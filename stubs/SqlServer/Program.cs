@@ -54,9 +54,9 @@ class TdsSession
                 else if (type == 0x03)
                     Send(Call(data));
                 else if (type == 0x06)
-                    Send(Done(0xFD, 0x20, 0, 0));
+                    Send(Done(new MemoryStream(), 0xFD, 0x20, 0, 0));
                 else
-                    Send(Error(Tokens(), 50000, "The SQL Server stand-in takes only RPC calls", 0xFD));
+                    Send(Error(new MemoryStream(), 50000, "The SQL Server stand-in takes only RPC calls", 0xFD));
             }
         }
         catch (Exception ex) when (ex is IOException || ex is SocketException)
@@ -152,7 +152,7 @@ class TdsSession
             Database = Field(68),
             TreatTinyAsBoolean = false,
         };
-        MemoryStream reply = Tokens();
+        MemoryStream reply = new MemoryStream();
         try
         {
             db = new MySqlConnection(settings.ConnectionString);
@@ -186,7 +186,7 @@ class TdsSession
 
     MemoryStream Call(byte[] data)
     {
-        MemoryStream reply = Tokens();
+        MemoryStream reply = new MemoryStream();
         try
         {
             int at = BitConverter.ToInt32(data, 0);
@@ -350,16 +350,6 @@ class TdsSession
                     w.Write(0);
                 break;
         }
-    }
-
-    static MemoryStream Tokens()
-    {
-        return new MemoryStream();
-    }
-
-    static MemoryStream Done(byte token, int status, int command, long rows)
-    {
-        return Done(Tokens(), token, status, command, rows);
     }
 
     static MemoryStream Done(MemoryStream reply, byte token, int status, int command, long rows)
