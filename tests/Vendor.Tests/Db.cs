@@ -12,7 +12,6 @@ static class Db
         UserID = "vendor",
         Password = "vendor",
         Database = "vendor",
-        AllowUserVariables = true,
     }.ConnectionString;
 
     public static void Run(string sql)
