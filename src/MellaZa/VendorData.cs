@@ -965,7 +965,7 @@ namespace Vendor
                 param[3].Value = 0;
 
                 param[4] = new SqlParameter("@Send_Date", SqlDbType.DateTime);
-                param[4].Value = Convert.ToDateTime("1900-01-01").ToString("yyyy-MM-dd hh:mm:ss");
+                param[4].Value = Convert.ToDateTime("1900-01-01").ToString("yyyy-MM-dd HH:mm:ss");
 
                 param[5] = new SqlParameter("@CreatedBy", SqlDbType.BigInt);
                 param[5].Value = vUserId;

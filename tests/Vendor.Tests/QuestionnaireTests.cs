@@ -24,9 +24,9 @@ public class QuestionnaireTests
         return Db.Texts(doc, $"/Questions/Question[QId={questionId}]/Ans/Answ/checked");
     }
 
-    static string[] Range(XmlDocument doc)
+    static string[] Range(XmlDocument doc, string question = "/Questions/Question[QId=102]")
     {
-        return new[] { "checked", "FromRange", "ToRange" }.Select(name => Db.Texts(doc, "/Questions/Question[QId=102]/" + name)[0]).ToArray();
+        return new[] { "checked", "FromRange", "ToRange" }.Select(name => string.Join(",", Db.Texts(doc, question + "/" + name))).ToArray();
     }
 
     [Fact]
@@ -107,6 +107,24 @@ public class QuestionnaireTests
         Assert.Equal(new[] { "0", "1" }, Db.Texts(doc, music + "/Ans/Answ/checked"));
         Assert.Empty(Db.Texts(doc, "/Questions/Question[QId=101]/Ans/Answ[AnswerId=1011]/Parents"));
         Assert.Empty(Db.Texts(doc, "/Questions/Question[QId=101]/Parents"));
+    }
+
+    [Fact]
+    public void RangeSubQuestionsShowTheirOwnRanges()
+    {
+        Db.Run(Questions + @"
+            INSERT INTO QuestionMaster (Id, Category_Id, Question, Question_Flag, ParentId, Open_Value)
+            VALUES (106, 10, 'Budget', 3, 101, 1), (107, 10, 'Nights', 3, 102, 0);
+            INSERT INTO VendorAnswerRange (Vendor_Id, Question_Id, From_Range, To_Range) VALUES (7, 106, 30, 60), (7, 107, 2, 5);");
+        VendorXML vendor = new VendorXML();
+
+        foreach (var doc in new[] { Read(vendor), Db.Xml(path => vendor.GetQuesAnsByCatIdOLD(10, path, 7)) })
+        {
+            Assert.Equal(new[] { "1", "30", "60" }, Range(doc, "/Questions/Question[QId=101]/Ans/Answ[AnswerId=1012]/Parents/Parent[QId=106]"));
+            Assert.Equal(new[] { "1", "2", "5" }, Range(doc, "/Questions/Question[QId=102]/Parents/Parent[QId=107]"));
+            Assert.Equal(new[] { "0", "0", "100" }, Range(doc));
+            Assert.Equal(new[] { "", "", "" }, Range(doc, "/Questions/Question[QId=101]"));
+        }
     }
 
     [Fact]

@@ -922,9 +922,9 @@ namespace Vendor
                                 Answ1.AppendChild(Checkedflag1);
                             }
 
-                                if (QuestionFlag == 3)
+                                if (PQuestionFlag == 3)
                                 {
-                                    DataTable dtVQueAnsRange = ocVendor.GetVQueAnsRange(vVendorId, Qid);
+                                    DataTable dtVQueAnsRange = ocVendor.GetVQueAnsRange(vVendorId, PQid);
                                     if (dtVQueAnsRange == null)
                                     {
                                         if (ocVendor.ErrorFlag == true)
@@ -938,7 +938,7 @@ namespace Vendor
                                         checkedflag = 1;
                                         XmlElement Checkedflag = xmldoc.CreateElement("checked");
                                         Checkedflag.InnerText = Convert.ToString(checkedflag);
-                                        Question.AppendChild(Checkedflag);
+                                        Parent.AppendChild(Checkedflag);
 
                                         foreach (DataRow drRange in dtVQueAnsRange.Rows)
                                         {
@@ -948,34 +948,34 @@ namespace Vendor
 
                                             XmlElement VQueAnsRange = xmldoc.CreateElement("VQueAnsRange");
                                             VQueAnsRange.InnerText = Convert.ToString(vId);
-                                            Question.AppendChild(VQueAnsRange);
+                                            Parent.AppendChild(VQueAnsRange);
 
                                             XmlElement ToRange = xmldoc.CreateElement("ToRange");
                                             ToRange.InnerText = Convert.ToString(vToRange);
-                                            Question.AppendChild(ToRange);
+                                            Parent.AppendChild(ToRange);
 
                                             XmlElement FromRange = xmldoc.CreateElement("FromRange");
                                             FromRange.InnerText = Convert.ToString(vFromRange);
-                                            Question.AppendChild(FromRange);
+                                            Parent.AppendChild(FromRange);
                                         }
                                     }
                                     else
                                     {
                                         XmlElement Checkedflag = xmldoc.CreateElement("checked");
                                         Checkedflag.InnerText = Convert.ToString(checkedflag);
-                                        Question.AppendChild(Checkedflag);
+                                        Parent.AppendChild(Checkedflag);
 
                                         XmlElement VQueAnsRange = xmldoc.CreateElement("VQueAnsRange");
                                         VQueAnsRange.InnerText = Convert.ToString(-1);
-                                        Question.AppendChild(VQueAnsRange);
+                                        Parent.AppendChild(VQueAnsRange);
 
                                         XmlElement ToRange = xmldoc.CreateElement("ToRange");
                                         ToRange.InnerText = Convert.ToString(100);
-                                        Question.AppendChild(ToRange);
+                                        Parent.AppendChild(ToRange);
 
                                         XmlElement FromRange = xmldoc.CreateElement("FromRange");
                                         FromRange.InnerText = Convert.ToString(0);
-                                        Question.AppendChild(FromRange);
+                                        Parent.AppendChild(FromRange);
                                     }
                                 }
                         }
@@ -1246,7 +1246,7 @@ namespace Vendor
 
                                 if (SQuestionFlag == 3)
                                 {
-                                    DataTable dtVQueAnsRange = ocVendor.GetVQueAnsRange(vVendorId, Qid);
+                                    DataTable dtVQueAnsRange = ocVendor.GetVQueAnsRange(vVendorId, SQid);
                                     if (dtVQueAnsRange == null)
                                     {
                                         if (ocVendor.ErrorFlag == true)
@@ -1260,7 +1260,7 @@ namespace Vendor
                                         checkedflag = 1;
                                         XmlElement RangeCheckedflag = xmldoc.CreateElement("checked");
                                         RangeCheckedflag.InnerText = Convert.ToString(checkedflag);
-                                        Question.AppendChild(RangeCheckedflag);
+                                        Parent.AppendChild(RangeCheckedflag);
 
                                         foreach (DataRow drRange in dtVQueAnsRange.Rows)
                                         {
@@ -1270,34 +1270,34 @@ namespace Vendor
 
                                             XmlElement VQueAnsRange = xmldoc.CreateElement("VQueAnsRange");
                                             VQueAnsRange.InnerText = Convert.ToString(vId);
-                                            Question.AppendChild(VQueAnsRange);
+                                            Parent.AppendChild(VQueAnsRange);
 
                                             XmlElement ToRange = xmldoc.CreateElement("ToRange");
                                             ToRange.InnerText = Convert.ToString(vToRange);
-                                            Question.AppendChild(ToRange);
+                                            Parent.AppendChild(ToRange);
 
                                             XmlElement FromRange = xmldoc.CreateElement("FromRange");
                                             FromRange.InnerText = Convert.ToString(vFromRange);
-                                            Question.AppendChild(FromRange);
+                                            Parent.AppendChild(FromRange);
                                         }
                                     }
                                     else
                                     {
                                         XmlElement RangeCheckedflag = xmldoc.CreateElement("checked");
                                         RangeCheckedflag.InnerText = Convert.ToString(checkedflag);
-                                        Question.AppendChild(RangeCheckedflag);
+                                        Parent.AppendChild(RangeCheckedflag);
 
                                         XmlElement VQueAnsRange = xmldoc.CreateElement("VQueAnsRange");
                                         VQueAnsRange.InnerText = Convert.ToString(-1);
-                                        Question.AppendChild(VQueAnsRange);
+                                        Parent.AppendChild(VQueAnsRange);
 
                                         XmlElement ToRange = xmldoc.CreateElement("ToRange");
                                         ToRange.InnerText = Convert.ToString(100);
-                                        Question.AppendChild(ToRange);
+                                        Parent.AppendChild(ToRange);
 
                                         XmlElement FromRange = xmldoc.CreateElement("FromRange");
                                         FromRange.InnerText = Convert.ToString(0);
-                                        Question.AppendChild(FromRange);
+                                        Parent.AppendChild(FromRange);
                                     }
                                 }
 
@@ -1398,9 +1398,9 @@ namespace Vendor
                                 Answ1.AppendChild(Checkedflag1);
                             }
 
-                            if (QuestionFlag == 3)
+                            if (PQuestionFlag == 3)
                             {
-                                DataTable dtVQueAnsRange = ocVendor.GetVQueAnsRange(vVendorId, Qid);
+                                DataTable dtVQueAnsRange = ocVendor.GetVQueAnsRange(vVendorId, PQid);
                                 if (dtVQueAnsRange == null)
                                 {
                                     if (ocVendor.ErrorFlag == true)
@@ -1414,7 +1414,7 @@ namespace Vendor
                                     checkedflag = 1;
                                     XmlElement Checkedflag = xmldoc.CreateElement("checked");
                                     Checkedflag.InnerText = Convert.ToString(checkedflag);
-                                    Question.AppendChild(Checkedflag);
+                                    Parent.AppendChild(Checkedflag);
 
                                     foreach (DataRow drRange in dtVQueAnsRange.Rows)
                                     {
@@ -1424,34 +1424,34 @@ namespace Vendor
 
                                         XmlElement VQueAnsRange = xmldoc.CreateElement("VQueAnsRange");
                                         VQueAnsRange.InnerText = Convert.ToString(vId);
-                                        Question.AppendChild(VQueAnsRange);
+                                        Parent.AppendChild(VQueAnsRange);
 
                                         XmlElement ToRange = xmldoc.CreateElement("ToRange");
                                         ToRange.InnerText = Convert.ToString(vToRange);
-                                        Question.AppendChild(ToRange);
+                                        Parent.AppendChild(ToRange);
 
                                         XmlElement FromRange = xmldoc.CreateElement("FromRange");
                                         FromRange.InnerText = Convert.ToString(vFromRange);
-                                        Question.AppendChild(FromRange);
+                                        Parent.AppendChild(FromRange);
                                     }
                                 }
                                 else
                                 {
                                     XmlElement Checkedflag = xmldoc.CreateElement("checked");
                                     Checkedflag.InnerText = Convert.ToString(checkedflag);
-                                    Question.AppendChild(Checkedflag);
+                                    Parent.AppendChild(Checkedflag);
 
                                     XmlElement VQueAnsRange = xmldoc.CreateElement("VQueAnsRange");
                                     VQueAnsRange.InnerText = Convert.ToString(-1);
-                                    Question.AppendChild(VQueAnsRange);
+                                    Parent.AppendChild(VQueAnsRange);
 
                                     XmlElement ToRange = xmldoc.CreateElement("ToRange");
                                     ToRange.InnerText = Convert.ToString(100);
-                                    Question.AppendChild(ToRange);
+                                    Parent.AppendChild(ToRange);
 
                                     XmlElement FromRange = xmldoc.CreateElement("FromRange");
                                     FromRange.InnerText = Convert.ToString(0);
-                                    Question.AppendChild(FromRange);
+                                    Parent.AppendChild(FromRange);
                                 }
                             }
                         }
