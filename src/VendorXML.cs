@@ -1680,13 +1680,13 @@ namespace Vendor
                     VendorName.InnerText = Convert.ToString(dr["VendorName"]);
                     VendorDetails.AppendChild(VendorName);
 
-                    XmlElement VenatgeCategoryId = xmldoc.CreateElement("CategoryId");
-                    VenatgeCategoryId.InnerText = Convert.ToString(dr["CategoryId"]);
-                    VendorDetails.AppendChild(VenatgeCategoryId);
+                    XmlElement CategoryId = xmldoc.CreateElement("CategoryId");
+                    CategoryId.InnerText = Convert.ToString(dr["CategoryId"]);
+                    VendorDetails.AppendChild(CategoryId);
 
-                    XmlElement VenatgeCategoryName = xmldoc.CreateElement("CategoryName");
-                    VenatgeCategoryName.InnerText = Convert.ToString(dr["CategoryName"]);
-                    VendorDetails.AppendChild(VenatgeCategoryName);
+                    XmlElement CategoryName = xmldoc.CreateElement("CategoryName");
+                    CategoryName.InnerText = Convert.ToString(dr["CategoryName"]);
+                    VendorDetails.AppendChild(CategoryName);
 
                     XmlElement WedSite = xmldoc.CreateElement("WedSite");
                     WedSite.InnerText = Convert.ToString(dr["WedSite"]);
@@ -1842,13 +1842,13 @@ namespace Vendor
                     VendorName.InnerText = Convert.ToString(dr["VendorName"]);
                     VendorDetails.AppendChild(VendorName);
 
-                    XmlElement VenatgeCategoryId = xmldoc.CreateElement("CategoryId");
-                    VenatgeCategoryId.InnerText = Convert.ToString(dr["CategoryId"]);
-                    VendorDetails.AppendChild(VenatgeCategoryId);
+                    XmlElement CategoryId = xmldoc.CreateElement("CategoryId");
+                    CategoryId.InnerText = Convert.ToString(dr["CategoryId"]);
+                    VendorDetails.AppendChild(CategoryId);
 
-                    XmlElement VenatgeCategoryName = xmldoc.CreateElement("CategoryName");
-                    VenatgeCategoryName.InnerText = Convert.ToString(dr["CategoryName"]);
-                    VendorDetails.AppendChild(VenatgeCategoryName);
+                    XmlElement CategoryName = xmldoc.CreateElement("CategoryName");
+                    CategoryName.InnerText = Convert.ToString(dr["CategoryName"]);
+                    VendorDetails.AppendChild(CategoryName);
 
                     XmlElement WedSite = xmldoc.CreateElement("WedSite");
                     WedSite.InnerText = Convert.ToString(dr["WedSite"]);
@@ -2003,13 +2003,13 @@ namespace Vendor
                     VendorName.InnerText = Convert.ToString(dr["VendorName"]);
                     root.AppendChild(VendorName);
 
-                    XmlElement VenatgeCategoryId = xmldoc.CreateElement("CategoryId");
-                    VenatgeCategoryId.InnerText = Convert.ToString(dr["CategoryId"]);
-                    root.AppendChild(VenatgeCategoryId);
+                    XmlElement CategoryId = xmldoc.CreateElement("CategoryId");
+                    CategoryId.InnerText = Convert.ToString(dr["CategoryId"]);
+                    root.AppendChild(CategoryId);
 
-                    XmlElement VenatgeCategoryName = xmldoc.CreateElement("CategoryName");
-                    VenatgeCategoryName.InnerText = Convert.ToString(dr["CategoryName"]);
-                    root.AppendChild(VenatgeCategoryName);
+                    XmlElement CategoryName = xmldoc.CreateElement("CategoryName");
+                    CategoryName.InnerText = Convert.ToString(dr["CategoryName"]);
+                    root.AppendChild(CategoryName);
 
                     XmlElement WedSite = xmldoc.CreateElement("WedSite");
                     WedSite.InnerText = Convert.ToString(dr["WedSite"]);
@@ -2273,13 +2273,13 @@ namespace Vendor
                     VendorName.InnerText = Convert.ToString(dr["VendorName"]);
                     VendorDetails.AppendChild(VendorName);
 
-                    XmlElement VenatgeCategoryId = xmldoc.CreateElement("CategoryId");
-                    VenatgeCategoryId.InnerText = Convert.ToString(dr["CategoryId"]);
-                    VendorDetails.AppendChild(VenatgeCategoryId);
+                    XmlElement CategoryId = xmldoc.CreateElement("CategoryId");
+                    CategoryId.InnerText = Convert.ToString(dr["CategoryId"]);
+                    VendorDetails.AppendChild(CategoryId);
 
-                    XmlElement VenatgeCategoryName = xmldoc.CreateElement("CategoryName");
-                    VenatgeCategoryName.InnerText = Convert.ToString(dr["CategoryName"]);
-                    VendorDetails.AppendChild(VenatgeCategoryName);
+                    XmlElement CategoryName = xmldoc.CreateElement("CategoryName");
+                    CategoryName.InnerText = Convert.ToString(dr["CategoryName"]);
+                    VendorDetails.AppendChild(CategoryName);
 
                     XmlElement WedSite = xmldoc.CreateElement("WedSite");
                     WedSite.InnerText = Convert.ToString(dr["WedSite"]);
